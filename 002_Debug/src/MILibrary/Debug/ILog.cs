@@ -1,0 +1,8 @@
+namespace MILibrary
+{
+    public interface ILoger
+    {
+        void WriteLog(object log, LogType type);
+
+    }
+}

@@ -1,0 +1,14 @@
+namespace MILibrary
+{
+    public enum LogType
+    {
+        Log,
+        
+        Error,
+
+        Tips,
+
+        Confirm,
+
+    }
+}

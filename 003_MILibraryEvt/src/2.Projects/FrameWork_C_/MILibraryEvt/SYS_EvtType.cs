@@ -1,0 +1,48 @@
+using System;
+using System.Collections.Generic;
+
+namespace MILibraryEvt
+{
+    public class Sys_EvtType
+    {
+        Dictionary<Type, List<object>> evtDic = new Dictionary<Type, List<object>>();
+        private Sys_EvtType()
+        {
+
+        }
+        public static readonly Sys_EvtType instance = new Sys_EvtType();
+
+        public void ProcessEvt<T>(Action<T> evt, bool v)
+        {
+            Type t = typeof(T);
+            if (!evtDic.TryGetValue(t, out List<object> l))
+            {
+                l = new List<object>();
+                evtDic.Add(t, l);
+            }
+            if (v)
+            {
+                l.Add(evt);
+            }
+            else
+            {
+                l.Remove(evt);
+            }
+        }
+        public void Cast<T>(T par)
+        {
+            Type t = typeof(T);
+            if (!evtDic.TryGetValue(t, out List<object> l))
+            {
+                MIDebug.LogError("未找到事件：" + t.Name);
+                return;
+            }
+            foreach (var item in l)
+            {
+                Action<T> action = item as Action<T>;
+                action(par);
+            }
+        }
+
+    }
+}
