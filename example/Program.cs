@@ -22,7 +22,6 @@ MIDebug.Log("SYS_EvtFunc double(21) = " + SYS_EvtFunc.instance.Cast("double", 21
 
 Sys_EvtType.instance.ProcessEvt<DateTime>(date => MIDebug.Log("Sys_EvtType DateTime: " + date.ToString("yyyy-MM-dd")), true);
 Sys_EvtType.instance.Cast(DateTime.Now);
-Sys_EvtType.instance.Cast(42L); // nothing registered for long: logged as an error
 
 class ConsoleLoger : ILoger
 {
