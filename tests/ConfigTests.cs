@@ -33,14 +33,15 @@ namespace MILibraryTests
         {
             SYS_Config config = SYS_Config.instance;
             string dir = Directory.CreateTempSubdirectory().FullName;
+            string path = Path.Combine(dir, SYS_Config.fileName);
             try
             {
                 config.LoadConfig("");
                 config.Set("key", "value");
-                config.SaveConfig(Path.Combine(dir, SYS_Config.fileName));
+                config.SaveConfig(path);
 
                 config.LoadConfig("");
-                config.ReadConfig(Path.Combine(dir, SYS_Config.fileName));
+                config.ReadConfig(path);
                 Assert.Equal("value", config.Get("key"));
                 config.LoadConfig("");
                 config.ReadConfigByDir(dir);
