@@ -87,9 +87,9 @@ namespace MILibraryConfig
             return xmlDoc.SelectSingleNode(path);
         }
 
-        public static T GetNodeInnerText<T>(XmlElement node, string name, T flag, Func<string, T> fuinc)
+        public static T GetNodeInnerText<T>(XmlElement node, string name, T flag, Func<string, T> func)
         {
-            return fuinc(GetNodeInnerText(node, name));
+            return func(GetNodeInnerText(node, name));
         }
         public static double GetNodeInnerText(XmlElement node, string name, double flag)
         {

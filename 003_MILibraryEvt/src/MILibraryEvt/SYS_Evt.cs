@@ -11,14 +11,14 @@ public class SYS_Evt
 
     }
     public static readonly SYS_Evt instance = new SYS_Evt();
-    public void ProcessEvt(object key, Action<object> evt, bool v)
+    public void ProcessEvt(object key, Action<object> evt, bool isAdd)
     {
         if (!evtDic.TryGetValue(key, out List<Action<object>> list))
         {
             list = new List<Action<object>>();
             evtDic.Add(key, list);
         }
-        if (v)
+        if (isAdd)
         {
             list.Add(evt);
         }
@@ -71,9 +71,9 @@ public class SYS_EvtFunc
     }
     public static readonly SYS_EvtFunc instance = new SYS_EvtFunc();
 
-    public void Process(object key, Func<object, object> process, bool v)
+    public void Process(object key, Func<object, object> process, bool isAdd)
     {
-        if (v)
+        if (isAdd)
         {
             if (dic.TryGetValue(key, out Func<object, object> func))
             {

@@ -12,32 +12,32 @@ namespace MILibraryEvt
         }
         public static readonly Sys_EvtType instance = new Sys_EvtType();
 
-        public void ProcessEvt<T>(Action<T> evt, bool v)
+        public void ProcessEvt<T>(Action<T> evt, bool isAdd)
         {
             Type t = typeof(T);
-            if (!evtDic.TryGetValue(t, out List<object> l))
+            if (!evtDic.TryGetValue(t, out List<object> list))
             {
-                l = new List<object>();
-                evtDic.Add(t, l);
+                list = new List<object>();
+                evtDic.Add(t, list);
             }
-            if (v)
+            if (isAdd)
             {
-                l.Add(evt);
+                list.Add(evt);
             }
             else
             {
-                l.Remove(evt);
+                list.Remove(evt);
             }
         }
         public void Cast<T>(T par)
         {
             Type t = typeof(T);
-            if (!evtDic.TryGetValue(t, out List<object> l))
+            if (!evtDic.TryGetValue(t, out List<object> list))
             {
                 MIDebug.LogError("未找到事件：" + t.Name);
                 return;
             }
-            foreach (var item in l)
+            foreach (var item in list)
             {
                 Action<T> action = item as Action<T>;
                 action(par);

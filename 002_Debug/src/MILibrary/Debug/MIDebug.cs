@@ -7,9 +7,9 @@ public class MIDebug
 
     public List<ILoger> logEvtList = new List<ILoger>();
 
-    public void AddEvt(ILoger logEvt, bool v)
+    public void AddEvt(ILoger logEvt, bool isAdd)
     {
-        if (v)
+        if (isAdd)
         {
             logEvtList.Add(logEvt);
         }
