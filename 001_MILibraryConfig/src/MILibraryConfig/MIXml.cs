@@ -9,8 +9,7 @@ namespace MILibraryConfig
         {
             XmlDocument xmlDoc = new XmlDocument();
             XmlDeclaration xmldecl = xmlDoc.CreateXmlDeclaration("1.0", "UTF-8", null);
-            XmlElement root = xmlDoc.DocumentElement;
-            xmlDoc.InsertBefore(xmldecl, root);
+            xmlDoc.InsertBefore(xmldecl, xmlDoc.DocumentElement);
             xmlDoc.LoadXml(text);
             return xmlDoc.DocumentElement;
         }
@@ -18,17 +17,14 @@ namespace MILibraryConfig
         {
             XmlDocument xmlDoc = new XmlDocument();
             XmlDeclaration xmldecl = xmlDoc.CreateXmlDeclaration("1.0", "UTF-8", null);
-            XmlElement root = xmlDoc.DocumentElement;
-            xmlDoc.InsertBefore(xmldecl, root);
-            XmlElement node = AddNode(xmlDoc, "config");
-            return node;
+            xmlDoc.InsertBefore(xmldecl, xmlDoc.DocumentElement);
+            return AddNode(xmlDoc, "config");
         }
         public static XmlElement LoadXmlConfig(string text)
         {
             XmlDocument xmlDoc = new XmlDocument();
             XmlDeclaration xmldecl = xmlDoc.CreateXmlDeclaration("1.0", "UTF-8", null);
-            XmlElement root = xmlDoc.DocumentElement;
-            xmlDoc.InsertBefore(xmldecl, root);
+            xmlDoc.InsertBefore(xmldecl, xmlDoc.DocumentElement);
             xmlDoc.LoadXml(text);
             return SelectSingleNode(xmlDoc, "config");
         }
@@ -140,9 +136,7 @@ namespace MILibraryConfig
         /// <returns></returns>
         public static XmlElement BytesToXml(byte[] bytes)
         {
-            string text = Encoding.UTF8.GetString(bytes);
-            XmlElement node = LoadXml(text);
-            return node;
+            return LoadXml(Encoding.UTF8.GetString(bytes));
         }
         public static string XmlToString(XmlElement xml)
         {

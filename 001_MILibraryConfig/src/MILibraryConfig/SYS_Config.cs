@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Xml.Serialization;
 using MILibraryConfig;
 using System.IO;
 using System.Text;

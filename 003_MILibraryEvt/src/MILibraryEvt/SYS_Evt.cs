@@ -98,14 +98,12 @@ public class SYS_EvtFunc
             {
                 return func(par);
             }
-            string msg = "未注册事件" + key;
-            MIDebug.LogError(msg);
+            MIDebug.LogError("未注册事件" + key);
             return null;
         }
         catch (Exception e)
         {
-            string msg = "执行异常" + key + "      error：" + e.Message;
-            MIDebug.LogError(msg);
+            MIDebug.LogError("执行异常" + key + "      error：" + e.Message);
             return null;
         }
 

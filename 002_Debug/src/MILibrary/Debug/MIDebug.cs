@@ -24,8 +24,7 @@ public class MIDebug
     {
         for (int i = 0; i < instance.logEvtList.Count; i++)
         {
-            ILoger evt = instance.logEvtList[i];
-            evt.WriteLog(log, type);
+            instance.logEvtList[i].WriteLog(log, type);
         }
         return instance.logEvtList.Count;
     }
